@@ -28,13 +28,13 @@ namespace UnityEngine
 
         public static void Hold(KeyCode key, bool held)
         {
-            if (held && Input.held.Add(key))
-            {
-                Input.pressedSinceLastFrame.Add(key);
-            }
-            else
+            if (!held)
             {
                 Input.held.Remove(key);
+            }
+            else if (Input.held.Add(key))
+            {
+                Input.pressedSinceLastFrame.Add(key);
             }
         }
 
