@@ -131,6 +131,15 @@ public class GameTests : GameTest
         Goto("door_asylum");
         Assert.Equal("main_area", rooms.current_room);
         Assert.Equal((true, false, false), (rooms.enemy_main.activeSelf, rooms.enemy_theater.activeSelf, rooms.enemy_ward.activeSelf));
+
+        // Straight from the theater into a ward laid over it: the theater's exit comes after the ward's enter
+        Goto("theater");
+        Get("ward").transform.position = player.position;
+        Run(0.1f);
+        Get("theater").transform.position = new Vector3(0f, 0f, 0f);
+        Run(0.1f);
+        Assert.Equal("ward", rooms.current_room);
+        Assert.Equal((false, false, true), (rooms.enemy_main.activeSelf, rooms.enemy_theater.activeSelf, rooms.enemy_ward.activeSelf));
     }
 
     [Fact]

@@ -64,7 +64,7 @@ public class RoomManager : MonoBehaviour
         {
             currentRoom = null;
         }
-        current_room = "main_area";
+        current_room = currentRoom == null ? "main_area" : currentRoom.roomName;
         ResetEnemies();
         if (current_room == "theater")
         {
