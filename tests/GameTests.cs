@@ -153,6 +153,15 @@ public class GameTests : GameTest
         Assert.True(fast.isPlaying && !slow.isPlaying);
         Run(0.2f);
         Assert.True(slow.isPlaying && !fast.isPlaying);
+
+        // A second change while it beats fast: fast until its own while has passed
+        rooms.current_room = "theater";
+        Run(3f);
+        rooms.current_room = "main_area";
+        Run(4.9f);
+        Assert.True(fast.isPlaying && !slow.isPlaying);
+        Run(0.2f);
+        Assert.True(slow.isPlaying && !fast.isPlaying);
     }
 
     [Fact]

@@ -64,9 +64,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => routine.done = true;
 
-        // Stops the coroutines running this very enumerator
-        public void StopCoroutine(IEnumerator routine) => coroutines.FindAll(c => c.routine == routine).ForEach(c => c.done = true);
-
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             invokes.Add(new Invoke { methodName = methodName, next = Time.time + time, rate = repeatRate });
 

@@ -13,6 +13,7 @@ public class handle_heart : MonoBehaviour
     private string room;
     public AudioSource heartbeat_slow, heartbeat_fast;
     private bool coroutine_running = false;
+    private Coroutine unstable_coroutine;
     // Start is called before the first frame update
     void Start()
     {
@@ -71,13 +72,10 @@ public class handle_heart : MonoBehaviour
         heart_stable = false;
         if (coroutine_running)
         {
-            StopCoroutine(ChangeValueAfterDelay(heart_unstable_duration));
+            StopCoroutine(unstable_coroutine);
         }
-        else
-        {
-            StartCoroutine(ChangeValueAfterDelay(heart_unstable_duration));
-            coroutine_running = true;
-        }
+        unstable_coroutine = StartCoroutine(ChangeValueAfterDelay(heart_unstable_duration));
+        coroutine_running = true;
         
         
     }
