@@ -140,10 +140,10 @@ public class MainMenu : MonoBehaviour
 
         // Start coroutine to load the scene after the delay
         float delay = 0f; // Set the delay time in seconds
-        StartCoroutine(ChangeValueAfterDelay3(delay));
+        StartCoroutine(LoadSceneAfterDelay(delay));
     }
 
-    private IEnumerator ChangeValueAfterDelay3(float delay)
+    private IEnumerator LoadSceneAfterDelay(float delay)
     {
         yield return new WaitForSeconds(delay); // Wait for the specified delay
 

@@ -130,7 +130,7 @@ public class GameFlow : MonoBehaviour
 
 
 
-    IEnumerator ChangeValueAfterDelay1(float delay)
+    IEnumerator LoadFirstSceneAfterDelay(float delay)
     {
         // Wait for the specified delay in seconds
         yield return new WaitForSeconds(delay);
@@ -233,7 +233,7 @@ public class GameFlow : MonoBehaviour
     }
 
 
-    IEnumerator ChangeValueAfterDelay2(float delay)
+    IEnumerator LoadMainMenuAfterDelay(float delay)
     {
         // Wait for the specified delay in seconds
         yield return new WaitForSecondsRealtime(delay);
@@ -371,7 +371,7 @@ public class GameFlow : MonoBehaviour
                 float delay = 8f;
 
                 // Start the coroutine with the defined delay
-                StartCoroutine(ChangeValueAfterDelay2(delay));
+                StartCoroutine(LoadMainMenuAfterDelay(delay));
             }
             
 
