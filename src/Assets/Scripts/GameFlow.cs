@@ -143,12 +143,12 @@ public class GameFlow : MonoBehaviour
         Debug.Log($"Player HP: {player_hp}");
         Vector3 playerPosition = player.transform.position;
         
-        foreach (GameObject i in enemies)
+        foreach (GameObject enemy in enemies)
         {
-            if ((RoomManager_1.current_room == "main_area" && i.name == "enemy_main") || ((RoomManager_1.current_room == ("theater")  && i.name == "enemy_theater_room") || (RoomManager_1.current_room == ("ward")  && i.name == "enemy_ward")))
+            if ((RoomManager_1.current_room == "main_area" && enemy.name == "enemy_main") || ((RoomManager_1.current_room == ("theater")  && enemy.name == "enemy_theater_room") || (RoomManager_1.current_room == ("ward")  && enemy.name == "enemy_ward")))
             {
             // if player is close
-            if (Vector3.Distance(playerPosition, i.transform.position) <= enemy_threshold)
+            if (Vector3.Distance(playerPosition, enemy.transform.position) <= enemy_threshold)
             {
 
                 if (timeRemaining > 0)
