@@ -47,7 +47,7 @@ public class SuperDuper : MonoBehaviour
         Debug.Log($"New scene '{newSceneName}' loaded.");
 
         // Unload the old scene after the new scene is fully loaded
-        AsyncOperation unloadOperation = SceneManager.UnloadSceneAsync(currentScene);
+        SceneManager.UnloadSceneAsync(currentScene);
     }
 
     private void HandleSceneUnloaded(Scene unloadedScene)
